@@ -30,198 +30,198 @@ namespace QuietFan.Properties {
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_16 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_16 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_16", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_16", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_20 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_20 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_20", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_20", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_24 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_24 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_24", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_24", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_256 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_256 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_256", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_256", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_30 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_30 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_30", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_30", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_32 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_32 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_32", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_32", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_36 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_36 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_36", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_36", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_40 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_40 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_40", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_40", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_48 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_48 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_48", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_48", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_60 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_60 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_60", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_60", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_64 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_64 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_64", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_64", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_72 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_72 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_72", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_72", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_80 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_80 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_80", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_80", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_off_targetsize_96 {
+        internal static System.Drawing.Bitmap briveria_quitemode_off_targetsize_96 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_off_targetsize_96", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_off_targetsize_96", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_16 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_16 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_16", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_16", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_20 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_20 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_20", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_20", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_24 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_24 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_24", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_24", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_256 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_256 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_256", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_256", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_30 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_30 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_30", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_30", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_32 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_32 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_32", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_32", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_36 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_36 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_36", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_36", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_40 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_40 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_40", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_40", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_48 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_48 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_48", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_48", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_60 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_60 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_60", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_60", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_64 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_64 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_64", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_64", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_72 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_72 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_72", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_72", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_80 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_80 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_80", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_80", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap asus_quitemode_on_targetsize_96 {
+        internal static System.Drawing.Bitmap briveria_quitemode_on_targetsize_96 {
             get {
-                object obj = ResourceManager.GetObject("asus_quitemode_on_targetsize_96", resourceCulture);
+                object obj = ResourceManager.GetObject("briveria_quitemode_on_targetsize_96", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
