@@ -108,12 +108,17 @@ public class PopupTests : FormTest
     public void SecondStartShowsTheRunningPopup()
     {
         Start(0);
+        // a second QuietFan's message loop would run this and end
+        bool starting = true, secondRan = false;
+        form.BeginInvoke(new MethodInvoker(() => { if (starting) { secondRan = true; Application.ExitThread(); } }));
+
         using (Mutex running = new Mutex(true, Program.SingleInstanceMutexName))
         {
-            Thread second = new Thread(() => typeof(QuietFanForm).Assembly.EntryPoint.Invoke(null, null)) { IsBackground = true };
-            second.Start();
-            Assert.True(second.Join(10000), "a second start must end at once");
+            typeof(QuietFanForm).Assembly.EntryPoint.Invoke(null, null);
         }
+        starting = false;
+
+        Assert.False(secondRan);
         Assert.False(form.Visible);
 
         Invoke("WndProc", Message.Create(form.Handle, Utility.MSG_SHOW, IntPtr.Zero, IntPtr.Zero));
