@@ -65,13 +65,30 @@ public abstract class FormTest : IDisposable
         Invoke("notifyIcon_MouseDown", null, new MouseEventArgs(button, 1, 0, 0, 0));
     }
 
+    private const string explorerKey = @"Software\Microsoft\Windows\CurrentVersion\Explorer";
+
+    // HKCU's EnableAutoTray; null when absent
     protected static object EnableAutoTray
     {
         get
         {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer"))
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(explorerKey))
             {
                 return key.GetValue("EnableAutoTray");
+            }
+        }
+        set
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(explorerKey))
+            {
+                if (value == null)
+                {
+                    key.DeleteValue("EnableAutoTray", false);
+                }
+                else
+                {
+                    key.SetValue("EnableAutoTray", value, RegistryValueKind.DWord);
+                }
             }
         }
     }

@@ -13,10 +13,7 @@ public class QuietModeTests : FormTest
     [Fact]
     public void StartAppliesTheStoredStatusAndShowsItInTheTray()
     {
-        using (RegistryKey explorer = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer"))
-        {
-            explorer.SetValue("EnableAutoTray", 1, RegistryValueKind.DWord);
-        }
+        EnableAutoTray = 1;
 
         Start(1);
 
@@ -82,10 +79,7 @@ public class QuietModeTests : FormTest
     [Fact]
     public void ExitTurnsQuietModeOffRemovesTheIconAndEndsTheProgram()
     {
-        using (RegistryKey explorer = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer"))
-        {
-            explorer.DeleteValue("EnableAutoTray", false);
-        }
+        EnableAutoTray = null;
         Start(1);
         MenuItem exit = Get<NotifyIcon>("notifyIcon").ContextMenu.MenuItems[2];
 
