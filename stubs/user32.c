@@ -3,9 +3,10 @@
  * Only the functions that QuietFan declares (Utility.cs, Program.cs). GetCursorPos reads the pointer
  * from the X display; there is no low-level hook, power notification or message broadcast here, so those
  * calls only hand back a handle or success: the hook procedure is never called, PostMessage reaches no
- * other process.
+ * other process. DestroyIcon frees what Mono's Bitmap.GetHicon hands out here: a libgdiplus image.
  */
 #include <X11/Xlib.h>
+#include <dlfcn.h>
 #include <stdint.h>
 
 typedef struct
@@ -68,4 +69,20 @@ int RegisterWindowMessage(const char *name)
 int PostMessage(void *hWnd, int msg, void *wParam, void *lParam)
 {
     return 1;
+}
+
+int DestroyIcon(void *hIcon)
+{
+    void *gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY | RTLD_NOLOAD);
+    int (*disposeImage)(void *);
+    int destroyed;
+
+    if (gdiplus == NULL)
+    {
+        return 0;
+    }
+    disposeImage = (int (*)(void *))dlsym(gdiplus, "GdipDisposeImage");
+    destroyed = disposeImage != NULL && disposeImage(hIcon) == 0;
+    dlclose(gdiplus);
+    return destroyed;
 }

@@ -154,33 +154,33 @@ namespace QuietFan
             switch (cur_dpi)
             {
                 case Utility.CURRENT_DPI.DPI_96:
-                    notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_16.GetHicon()), SystemInformation.SmallIconSize);
+                    Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_16);
                     quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_16;
 
                     iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_60;
                     break;
                 case Utility.CURRENT_DPI.DPI_120:
-                    notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_20.GetHicon()), SystemInformation.SmallIconSize);
+                    Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_20);
                     quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_20;
                     iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_80;
                     break;
                 case Utility.CURRENT_DPI.DPI_144:
-                    notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_24.GetHicon()), SystemInformation.SmallIconSize);
+                    Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_24);
                     quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_24;
                     iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_96;
                     break;
                 case Utility.CURRENT_DPI.DPI_168:
-                    notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_30.GetHicon()), SystemInformation.SmallIconSize);
+                    Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_30);
                     quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_30;
                     iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_96;
                     break;
                 case Utility.CURRENT_DPI.DPI_192:
-                    notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_32.GetHicon()), SystemInformation.SmallIconSize);
+                    Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_32);
                     quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_32;
                     iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_256;
                     break;
                 case Utility.CURRENT_DPI.DPI_384:
-                    notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_64.GetHicon()), SystemInformation.SmallIconSize);
+                    Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_64);
                     quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_64;
                     iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_256;
                     break;
@@ -212,33 +212,33 @@ namespace QuietFan
             switch (cur_dpi)
             {
                 case Utility.CURRENT_DPI.DPI_96:
-                    notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_16.GetHicon()), SystemInformation.SmallIconSize);
+                    Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_16);
                     quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_16;
 
                     iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_60;
                     break;
                 case Utility.CURRENT_DPI.DPI_120:
-                    notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_20.GetHicon()), SystemInformation.SmallIconSize);
+                    Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_20);
                     quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_20;
                     iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_80;
                     break;
                 case Utility.CURRENT_DPI.DPI_144:
-                    notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_24.GetHicon()), SystemInformation.SmallIconSize);
+                    Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_24);
                     quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_24;
                     iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_96;
                     break;
                 case Utility.CURRENT_DPI.DPI_168:
-                    notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_30.GetHicon()), SystemInformation.SmallIconSize);
+                    Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_30);
                     quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_30;
                     iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_96;
                     break;
                 case Utility.CURRENT_DPI.DPI_192:
-                    notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_32.GetHicon()), SystemInformation.SmallIconSize);
+                    Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_32);
                     quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_32;
                     iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_256;
                     break;
                 case Utility.CURRENT_DPI.DPI_384:
-                    notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_64.GetHicon()), SystemInformation.SmallIconSize);
+                    Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_64);
                     quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_64;
                     iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_256;
                     break;
@@ -257,6 +257,9 @@ namespace QuietFan
             float dpiscale = 1.0f;
 
             int slop = 0;
+
+            // the fonts that the layout below replaces
+            Font[] oldfonts = { this.quietmodebutton.Font, this.modelabel.Font, this.contentlabel.Font };
 
             CURRENT_DPI cur_dpi = Utility.getCurrentDPI();
 
@@ -286,7 +289,7 @@ namespace QuietFan
 
                         if (Utility.getFanlessStatusinRegistry() == 1)
                         {
-                            notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_16.GetHicon()), SystemInformation.SmallIconSize);
+                            Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_16);
                             quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_16;
                             iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_60;
 
@@ -312,7 +315,7 @@ namespace QuietFan
                             contentlabel.Text = QuietFan.Resources.Resource1.contentlabelOFF;
                             notifyIcon.Text = QuietFan.Resources.Resource1.modelabelOFF;
 
-                            notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_16.GetHicon()), SystemInformation.SmallIconSize);
+                            Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_16);
                             quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_16;
                             iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_60;
                             isenablefan = true;
@@ -353,7 +356,7 @@ namespace QuietFan
                             contentlabel.Text = QuietFan.Resources.Resource1.contentlabelON;
                             notifyIcon.Text = QuietFan.Resources.Resource1.modelabelON;
 
-                            notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_20.GetHicon()), SystemInformation.SmallIconSize);
+                            Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_20);
                             quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_20;
                             iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_80;
                             isenablefan = false;
@@ -369,7 +372,7 @@ namespace QuietFan
                             contentlabel.Text = QuietFan.Resources.Resource1.contentlabelOFF;
                             notifyIcon.Text = QuietFan.Resources.Resource1.modelabelOFF;
 
-                            notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_20.GetHicon()), SystemInformation.SmallIconSize);
+                            Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_20);
                             quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_20;
                             iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_80;
                             isenablefan = true;
@@ -410,7 +413,7 @@ namespace QuietFan
                             contentlabel.Text = QuietFan.Resources.Resource1.contentlabelON;
                             notifyIcon.Text = QuietFan.Resources.Resource1.modelabelON;
 
-                            notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_24.GetHicon()), SystemInformation.SmallIconSize);
+                            Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_24);
                             quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_24;
                             iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_96;
                             isenablefan = false;
@@ -426,7 +429,7 @@ namespace QuietFan
                             contentlabel.Text = QuietFan.Resources.Resource1.contentlabelOFF;
                             notifyIcon.Text = QuietFan.Resources.Resource1.modelabelOFF;
 
-                            notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_24.GetHicon()), SystemInformation.SmallIconSize);
+                            Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_24);
                             quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_24;
                             iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_96;
                             isenablefan = true;
@@ -466,7 +469,7 @@ namespace QuietFan
                             contentlabel.Text = QuietFan.Resources.Resource1.contentlabelON;
                             notifyIcon.Text = QuietFan.Resources.Resource1.modelabelON;
 
-                            notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_30.GetHicon()), SystemInformation.SmallIconSize);
+                            Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_30);
                             quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_30;
                             iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_96;
                             isenablefan = false;
@@ -482,7 +485,7 @@ namespace QuietFan
                             contentlabel.Text = QuietFan.Resources.Resource1.contentlabelOFF;
                             notifyIcon.Text = QuietFan.Resources.Resource1.modelabelOFF;
 
-                            notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_30.GetHicon()), SystemInformation.SmallIconSize);
+                            Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_30);
                             quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_30;
                             iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_96;
                             isenablefan = true;
@@ -522,7 +525,7 @@ namespace QuietFan
                             contentlabel.Text = QuietFan.Resources.Resource1.contentlabelON;
                             notifyIcon.Text = QuietFan.Resources.Resource1.modelabelON;
 
-                            notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_32.GetHicon()), SystemInformation.SmallIconSize);
+                            Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_32);
                             quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_32;
                             iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_256;
                             isenablefan = false;
@@ -538,7 +541,7 @@ namespace QuietFan
                             contentlabel.Text = QuietFan.Resources.Resource1.contentlabelOFF;
                             notifyIcon.Text = QuietFan.Resources.Resource1.modelabelOFF;
 
-                            notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_32.GetHicon()), SystemInformation.SmallIconSize);
+                            Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_32);
                             quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_32;
                             iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_256;
                             isenablefan = true;
@@ -578,7 +581,7 @@ namespace QuietFan
                             contentlabel.Text = QuietFan.Resources.Resource1.contentlabelON;
                             notifyIcon.Text = QuietFan.Resources.Resource1.modelabelON;
 
-                            notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_64.GetHicon()), SystemInformation.SmallIconSize);
+                            Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_64);
                             quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_64;
                             iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_on_targetsize_256;
                             isenablefan = false;
@@ -594,7 +597,7 @@ namespace QuietFan
                             contentlabel.Text = QuietFan.Resources.Resource1.contentlabelOFF;
                             notifyIcon.Text = QuietFan.Resources.Resource1.modelabelOFF;
 
-                            notifyIcon.Icon = new System.Drawing.Icon(System.Drawing.Icon.FromHandle(QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_64.GetHicon()), SystemInformation.SmallIconSize);
+                            Utility.setNotifyIconbyBitmap(notifyIcon, QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_64);
                             quietmodebutton.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_64;
                             iconpictureBox.Image = QuietFan.Properties.Resources.briveria_quitemode_off_targetsize_256;
                             isenablefan = true;
@@ -602,6 +605,11 @@ namespace QuietFan
                         break;
                     }
 
+            }
+
+            foreach (Font oldfont in oldfonts)
+            {
+                oldfont.Dispose();
             }
         }
         public IntPtr MouseHookProc(int nCode, IntPtr wParam, IntPtr lParam)

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Management;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 namespace QuietFan
 {
@@ -49,6 +50,9 @@ namespace QuietFan
 
         [DllImport("user32.dll")]
         public static extern int RegisterWindowMessage(string lpString);
+
+        [DllImport("user32.dll")]
+        public static extern bool DestroyIcon(IntPtr hIcon);
 
         [DllImport("kernel32.dll")]
         public static extern IntPtr LoadLibrary(string lpFileName);
@@ -123,6 +127,17 @@ namespace QuietFan
                 return CURRENT_DPI.DPI_120;
             }
             return CURRENT_DPI.DPI_96;
+        }
+
+        // The tray icon from a picture: the picture's HICON and the icon it replaces are released
+        public static void setNotifyIconbyBitmap(NotifyIcon notifyIcon, Bitmap bitmap)
+        {
+            Icon oldicon = notifyIcon.Icon;
+            IntPtr hicon = bitmap.GetHicon();
+
+            notifyIcon.Icon = new Icon(Icon.FromHandle(hicon), SystemInformation.SmallIconSize);
+            DestroyIcon(hicon);
+            oldicon?.Dispose();
         }
 
         // Quiet Fan (fanless) mode: the vendor's WMI method and the status kept in the registry

@@ -50,6 +50,7 @@ public class PopupTests : FormTest
         Start(0);
         form.Size = new Size(10, 10);
         Get<Button>("quietmodebutton").Location = Point.Empty;
+        Font[] fonts = { Get<Button>("quietmodebutton").Font, Get<Label>("modelabel").Font, Get<Label>("contentlabel").Font };
 
         Invoke("SystemEvents_DisplaySettingsChanged", null, EventArgs.Empty);
 
@@ -58,6 +59,8 @@ public class PopupTests : FormTest
         AssertLayout("modelabel", 129, 14, 227, 50, 18);
         AssertLayout("iconpictureBox", 32, 32, 60, 60, 0);
         AssertLayout("contentlabel", 132, 76, 226, 100, 14);
+        // the fonts it replaced are released
+        Assert.All(fonts, font => Assert.Throws<ArgumentException>(() => font.GetHeight()));
     }
 
     private Size Scaled(int width, int height)

@@ -2,6 +2,7 @@ using Microsoft.Win32;
 using QuietFan;
 using QuietFan.Resources;
 using System;
+using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
@@ -43,11 +44,14 @@ public class QuietModeTests : FormTest
     {
         Start(0);
         Button button = Get<Button>("quietmodebutton");
+        Icon offIcon = Get<NotifyIcon>("notifyIcon").Icon;
 
         Invoke("quietmodebutton_click", button, EventArgs.Empty);
         Assert.Equal(new[] { Call(0), Call(1) }, WmiCalls());
         Assert.Equal(1, Utility.getFanlessStatusinRegistry());
         AssertShows(true);
+        // the tray icon it replaced is released
+        Assert.Throws<ObjectDisposedException>(() => offIcon.ToBitmap());
 
         Invoke("quietmodebutton_click", button, EventArgs.Empty);
         Assert.Equal(new[] { Call(0), Call(1), Call(0) }, WmiCalls());
