@@ -67,10 +67,10 @@ namespace QuietFan
 
             Utility.RegisterPowerSettingNotification(this.Handle, ref Utility.GUID_CONSOLE_DISPLAY_STATE, (int)0);
 
-            Utility.m_KbdHookProc = new HookProc(MouseHookProc);
+            Utility.m_MouseHookProc = new HookProc(MouseHookProc);
 
             IntPtr hInst = Utility.LoadLibrary("User32");
-            Utility.m_HookHandle = Utility.SetWindowsHookEx(Utility.WH_MOUSE_LL, Utility.m_KbdHookProc, hInst, 0);
+            Utility.m_HookHandle = Utility.SetWindowsHookEx(Utility.WH_MOUSE_LL, Utility.m_MouseHookProc, hInst, 0);
 
             if ((int)Utility.m_HookHandle == 0)
             {

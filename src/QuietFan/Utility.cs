@@ -13,7 +13,7 @@ namespace QuietFan
         // Win32: low-level mouse hook, cursor, power notifications, window messages
         public delegate IntPtr HookProc(int nCode, IntPtr wParam, IntPtr lParam);
 
-        public static HookProc m_KbdHookProc;
+        public static HookProc m_MouseHookProc;
         public static IntPtr m_HookHandle = IntPtr.Zero;
 
         public const int WH_MOUSE_LL = 14;
