@@ -2,7 +2,6 @@ using Microsoft.Win32;
 using QuietFan.Properties;
 using System;
 using System.Drawing;
-using System.Linq;
 using System.Management;
 using System.Runtime;
 using System.Runtime.InteropServices;
@@ -44,13 +43,13 @@ namespace QuietFan
 
         void initFontFamily()
         {
-            contentlabel.Font = new Font(QuietFan.Resources.Resource1.FontFamily, (float)Convert.ToInt32(QuietFan.Resources.Resource1.contentlabelFontSize), GraphicsUnit.Pixel);
-            modelabel.Font = new Font(QuietFan.Resources.Resource1.FontFamily, (float)Convert.ToInt32(QuietFan.Resources.Resource1.modelabelFontSize), GraphicsUnit.Pixel);
-            quietmodebutton.Font = new Font(QuietFan.Resources.Resource1.FontFamily, (float)Convert.ToInt32(QuietFan.Resources.Resource1.buttonFontSize), GraphicsUnit.Pixel);
+            contentlabel.Font = new Font(QuietFan.Resources.Resource1.FontFamily, Convert.ToInt32(QuietFan.Resources.Resource1.contentlabelFontSize), GraphicsUnit.Pixel);
+            modelabel.Font = new Font(QuietFan.Resources.Resource1.FontFamily, Convert.ToInt32(QuietFan.Resources.Resource1.modelabelFontSize), GraphicsUnit.Pixel);
+            quietmodebutton.Font = new Font(QuietFan.Resources.Resource1.FontFamily, Convert.ToInt32(QuietFan.Resources.Resource1.buttonFontSize), GraphicsUnit.Pixel);
 
-            Utility.org_button_fontsize = (float)Convert.ToInt32(QuietFan.Resources.Resource1.buttonFontSize);
-            Utility.org_contentlabel_fontsize = (float)Convert.ToInt32(QuietFan.Resources.Resource1.contentlabelFontSize);
-            Utility.org_modelabel_fontsize = (float)Convert.ToInt32(QuietFan.Resources.Resource1.modelabelFontSize);
+            Utility.org_button_fontsize = Convert.ToInt32(QuietFan.Resources.Resource1.buttonFontSize);
+            Utility.org_contentlabel_fontsize = Convert.ToInt32(QuietFan.Resources.Resource1.contentlabelFontSize);
+            Utility.org_modelabel_fontsize = Convert.ToInt32(QuietFan.Resources.Resource1.modelabelFontSize);
         }
 
         private void initEvents()
@@ -65,7 +64,7 @@ namespace QuietFan
             Microsoft.Win32.SystemEvents.DisplaySettingsChanging += SystemEvents_DisplaySettingsChanging;
             Microsoft.Win32.SystemEvents.SessionSwitch += SystemEvents_SessionSwitch;
 
-            Utility.RegisterPowerSettingNotification(this.Handle, ref Utility.GUID_CONSOLE_DISPLAY_STATE, (int)0);
+            Utility.RegisterPowerSettingNotification(this.Handle, ref Utility.GUID_CONSOLE_DISPLAY_STATE, 0);
 
             Utility.m_MouseHookProc = new HookProc(MouseHookProc);
 
@@ -826,7 +825,7 @@ namespace QuietFan
                 new MenuItem(QuietFan.Resources.Resource1.menuItemExit, (sender, e) => { enableFan(); Application.Exit(); })
             };
 
-            notifyIcon.ContextMenu = new ContextMenu(items.ToArray());
+            notifyIcon.ContextMenu = new ContextMenu(items);
 
 
             notifyIcon.MouseDown += new MouseEventHandler(this.notifyIcon_MouseDown);
